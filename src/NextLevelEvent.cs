@@ -1,0 +1,33 @@
+using UnityEngine;
+
+/// <summary>
+/// Advances a sub-level; after sub-level 11 wraps to 0 and returns to level selection.
+/// </summary>
+public class NextLevelEvent : MonoBehaviour {
+
+	void OnClick()
+	{
+		GVarSets.giCurSubLevel++;
+
+		if (GVarSets.giCurSubLevel < 12) {                        
+            GGCocktailingInfo cocktailingInfo = new GGCocktailingInfo ();                        
+			// The sub-level is passed where other callers pass the mode.
+			GVarSets.gCocktailMgr.GenNewCocktailingInfo(GVarSets.giCurSubLevel, ref cocktailingInfo);
+            GVarSets.gCocktailMgr.StartNewCocktailing (cocktailingInfo);                       
+
+			GVarSets.gAudioMgr.Reset();
+
+			GVarSets.geRunningState = CTGameRunningState.CRS_GAMERUNNING;
+			GVarSets.gSceUIMgr.SwitchToScene (GGGameState.GGS_GAMERUNNING_2);
+			
+			// The end panel is hidden after the new level starts.
+			GVarSets.gCocktailMgr.mPanelLevelEnd.gameObject.SetActive (false);
+		} else {
+			GVarSets.giCurSubLevel = 0;			
+			
+			GVarSets.gCocktailMgr.DoingBackWithoutEnd();
+
+			GVarSets.gSceUIMgr.SwitchToScene(GGGameState.GGS_CHOOSE_LEVEL_1);
+		}
+	}
+}
