@@ -495,7 +495,7 @@ public class BlockBaseEvent : MonoBehaviour {
     /// </summary>
     public int CalCurScore() {
         int tmpScoreAdd = 0;
-        tmpScoreAdd = curScore + scoreTableArray[popedTileType - 1] *
+        tmpScoreAdd = tarCurScore + scoreTableArray[popedTileType - 1] *
                 (int)Mathf.Sqrt(Mathf.Sqrt(popedTileCnt));
         if (tmpScoreAdd > curScore) {
             isAddScoreAnim = true;

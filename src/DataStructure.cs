@@ -52,3 +52,13 @@ public class GGSaveData {
     public int mScore;
     public int mScoreTimeMode;
 }
+
+/// <summary> One cell of the board: the tile object that shows it and its level. </summary>
+public struct BlockTile {
+	public int objId;
+	public int type;
+}
+
+public struct AddBlockAnim {
+	public bool isRunning;
+}
