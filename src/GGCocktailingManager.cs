@@ -72,6 +72,10 @@ public class GGCocktailingManager : MonoBehaviour {
 			meRunState = isPause ? GGCocktailRunState.GCRS_PAUSED : GGCocktailRunState.GCRS_RUNNING;
 		}
 		mPanelLevelEnd.gameObject.SetActive (isPause);
+		if (isPause && meRunState == GGCocktailRunState.GCRS_PAUSED) {
+			mLabelEndReason.text = "Pause";
+			mLabelEndScore.text = mBlockBaseEvent.GetCurScore ().ToString ();
+		}
 	}
 
 	/// <summary>
