@@ -44,10 +44,14 @@ public class GameTests : IDisposable {
 	static bool Selected(int col, int row) { return Board.mObjBlocks[Cell(col, row).objId].GetComponent<BlockSubEvent>().mSptLock.gameObject.activeSelf; }
 	static string Text(string name) { return Obj(name).GetComponent<UILabel>().text; }
 
-	static void StartGame(string mode) {
+	static void ChooseMode(string mode) {
 		Click("Start");
 		Click("Level1");
 		Click(mode);
+	}
+
+	static void StartGame(string mode) {
+		ChooseMode(mode);
 		Engine.Wait(1.1f);
 	}
 
@@ -174,9 +178,7 @@ public class GameTests : IDisposable {
 	[Fact]
 	public void TimedMode_IsRefusedBelowLevel11() {
 		Start();
-		Click("Start");
-		Click("Level1");
-		Click("Timed");
+		ChooseMode("Timed");
 		Engine.Wait(0.5f);
 		Assert.True(Obj("TimeModeNotice").activeInHierarchy);
 		Assert.Equal(GGGameState.GGS_CHOOSE_SUB_LEVEL_1_2, GVarSets.gSceUIMgr.GetCurGameState());
@@ -189,9 +191,7 @@ public class GameTests : IDisposable {
 	public void TimedMode_CountsDownToTimeOutAndSavesItsBest() {
 		File.WriteAllText(prefs, "CTMyGameLvl=11\n");
 		Start();
-		Click("Start");
-		Click("Level1");
-		Click("Timed");
+		ChooseMode("Timed");
 		Assert.Equal("TIME 60", Text("Time"));
 		Engine.Wait(1.1f);
 		SetBoard((0, 0, 1), (1, 0, 1), (4, 5, 1), (5, 5, 1));
