@@ -95,11 +95,11 @@ public class BlockBaseEvent : MonoBehaviour {
             mSubEvents[i] = mObjBlocks[i].GetComponent<BlockSubEvent>();
             mSubEvents[i].mSprite.gameObject.transform.localScale = new Vector3(GVarSets.giBlockWidth, GVarSets.giBlockHeight, 1);
             // Lower rows get higher depth so tiles overlap downward correctly; the lock sprite
-            // must draw with its tile.
+            // draws just above its tile.
             mSubEvents[i].mSprite.depth = GVarSets.giBlockCntPerRow - y;
             mSubEvents[i].mSptLock.depth = GVarSets.giBlockCntPerRow - y + 1;
             mSubEvents[i].mSptLock.gameObject.transform.localScale = mSubEvents[i].mSprite.gameObject.transform.localScale;
-            mSubEvents[i].mSptLock.depth = mSubEvents[i].mSprite.depth;
+            mSubEvents[i].mSptLock.depth = mSubEvents[i].mSprite.depth + 1;
             mSubEvents[i].Hide3DTile();
             mSubEvents[i].mBaseEvent = this;
             mSubEvents[i].mId = i;

@@ -112,6 +112,7 @@ public class GGAudioManager : MonoBehaviour {
 
 	public void PlayAudioClipNormalMode()
 	{
+		StopCoroutine("StopEndAudioClipNormalMode");
 		audioSrcNormalMode = NGUITools.PlaySound(audioClipNormalMode, 0.4f, pitch);
 		// Volume is set on the source as well.
 		audioSrcNormalMode.volume = 0.4f;
@@ -119,6 +120,7 @@ public class GGAudioManager : MonoBehaviour {
 
 	public void PlayAudioClipTimeMode()
 	{
+		StopCoroutine("StopEndAudioClipTimeMode");
 		audioSrcTimeMode = NGUITools.PlaySound(audioClipTimeMode, 0.4f, pitch);
 		audioSrcTimeMode.volume = 0.4f;
 	}

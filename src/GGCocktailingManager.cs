@@ -19,7 +19,7 @@ public class GGCocktailingManager : MonoBehaviour {
 	private float mfRemainTime;
 
 	/// <summary>
-	/// NextLevelEvent passes the sub-level where the others pass the mode; either is kept as the id.
+	/// Callers pass the current mode, kept as the id.
 	/// </summary>
 	public void GenNewCocktailingInfo(int id, ref GGCocktailingInfo info)
 	{

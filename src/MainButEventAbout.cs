@@ -43,8 +43,7 @@ public class MainButEventAbout : MonoBehaviour {
 		isAni = true;
 
 		GVarSets.isAboutPanel = true;
-		// Moved 1000 units right so it cannot be tapped during the turn; the back button restores
-		// the position.
+		// Moved 1000 units right so it cannot be tapped during the turn; moved back once it hides.
 		transform.localPosition = new Vector3 (transform.localPosition.x + 1000, transform.localPosition.y, transform.localPosition.z);
 	}
 
@@ -62,6 +61,7 @@ public class MainButEventAbout : MonoBehaviour {
 		// If roaValue lands exactly on pi/2, neither branch runs and the animation stalls.
 		if (isAni && roaValue > Mathf.PI/2) {   
 			mPanelAbout.transform.localRotation = new Quaternion(0f, 0f, 0f, 1f);
+			transform.localPosition = new Vector3 (transform.localPosition.x - 1000, transform.localPosition.y, transform.localPosition.z);
 			mUiButBack.transform.gameObject.SetActive(true);
 			transform.gameObject.SetActive(false);
 

@@ -15,7 +15,7 @@ public class MainButEventBack : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		// Recorded before any click moves the about button.
+		// The about button is in place here: it moves back before it hides.
 		oldAboutButPos = mUiButAbout.transform.localPosition;
 	}
 	

@@ -11,8 +11,7 @@ public class NextLevelEvent : MonoBehaviour {
 
 		if (GVarSets.giCurSubLevel < 12) {                        
             GGCocktailingInfo cocktailingInfo = new GGCocktailingInfo ();                        
-			// The sub-level is passed where other callers pass the mode.
-			GVarSets.gCocktailMgr.GenNewCocktailingInfo(GVarSets.giCurSubLevel, ref cocktailingInfo);
+			GVarSets.gCocktailMgr.GenNewCocktailingInfo(GVarSets.giCurLevelMode, ref cocktailingInfo);
             GVarSets.gCocktailMgr.StartNewCocktailing (cocktailingInfo);                       
 
 			GVarSets.gAudioMgr.Reset();

@@ -76,6 +76,7 @@ public static class Scenes {
 		UIButton aboutBut = about.GetComponent<UIButton>();
 		about.mPanelAbout = Add<UIPanel>("AboutPanel", menu);
 		MainButEventBack aboutBack = Button<MainButEventBack>("AboutBack", about.mPanelAbout.gameObject);
+		aboutBack.gameObject.SetActive(false);
 		about.mUiButBack = aboutBack.GetComponent<UIButton>();
 		aboutBack.mPanelAbout = about.mPanelAbout;
 		aboutBack.mUiButAbout = aboutBut;
