@@ -33,7 +33,7 @@ public class GVarSets : MonoBehaviour {
 	public static int giCurLevel = 0;
 	public static int giCurSubLevel = 0;
 	public static int giCurLevelMode = 0;
-	public static int[] giOpenedSubLevel = new int[6];
+	public static int[] giOpenedSubLevel = new int[gLevelCnt];
 
 	public static CTGameRunningState geRunningState = CTGameRunningState.CRS_LEVEL_CHOOSING;
 

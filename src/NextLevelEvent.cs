@@ -9,7 +9,7 @@ public class NextLevelEvent : MonoBehaviour {
 	{
 		GVarSets.giCurSubLevel++;
 
-		if (GVarSets.giCurSubLevel < 12) {                        
+		if (GVarSets.giCurSubLevel < GVarSets.gSubLevelCntPerLevel) {                        
             GGCocktailingInfo cocktailingInfo = new GGCocktailingInfo ();                        
 			GVarSets.gCocktailMgr.GenNewCocktailingInfo(GVarSets.giCurLevelMode, ref cocktailingInfo);
             GVarSets.gCocktailMgr.StartNewCocktailing (cocktailingInfo);                       
