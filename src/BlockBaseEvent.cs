@@ -147,7 +147,6 @@ public class BlockBaseEvent : MonoBehaviour {
         isClickable = false;
         popedTileCnt = 0;
         for (int i = 0; i < GVarSets.giBlockCntPerRow; ++i) {
-            int curEmptyTileCnt = 0;
             for (int j = 0; j < GVarSets.giBlockCntPerRow; ++j) {
                 int index = j * GVarSets.giBlockCntPerRow + i;
                 if (popedTileSet[index] == 1 && index != popedTileId) {
@@ -159,7 +158,6 @@ public class BlockBaseEvent : MonoBehaviour {
                     ts.from = mObjBlocks[mBlockTiles[index].objId].gameObject.transform.localPosition;
                     ts.to = mDefaultPos[popedTileId];
 
-                    ++curEmptyTileCnt;
                     mSubEvents[mBlockTiles[index].objId].Hide3DTile();
                     popedTileCnt++;
                 }
@@ -425,8 +423,6 @@ public class BlockBaseEvent : MonoBehaviour {
     }
 
     void FixedUpdate() {
-        float delta = Time.fixedDeltaTime * 512;
-
         if (isAddScoreAnim) {
             // The shown score climbs by addScoreAnimScale per fixed step and clamps at the target
             // so it never overshoots.
@@ -494,8 +490,7 @@ public class BlockBaseEvent : MonoBehaviour {
     /// 2.
     /// </summary>
     public int CalCurScore() {
-        int tmpScoreAdd = 0;
-        tmpScoreAdd = tarCurScore + scoreTableArray[popedTileType - 1] *
+        int tmpScoreAdd = tarCurScore + scoreTableArray[popedTileType - 1] *
                 (int)Mathf.Sqrt(Mathf.Sqrt(popedTileCnt));
         if (tmpScoreAdd > curScore) {
             isAddScoreAnim = true;
