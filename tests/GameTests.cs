@@ -39,7 +39,7 @@ public class GameTests : IDisposable {
 	static GameObject Obj(string name) { return Engine.objects.First(o => o.name == name); }
 	static void Click(string name) { Engine.Find(name).SendMessage("OnClick"); }
 	static BlockBaseEvent Board { get { return GVarSets.gCocktailMgr.mBlockBaseEvent; } }
-	static BlockTile Cell(int col, int row) { return Board.mBlockTiles[row * 6 + col]; }
+	static BlockTile Cell(int col, int row) { return Board.mBlockTiles[row * GVarSets.giBlockCntPerRow + col]; }
 	static void Tap(int col, int row) { Board.mObjBlocks[Cell(col, row).objId].SendMessage("OnClick"); }
 	static bool Selected(int col, int row) { return Board.mObjBlocks[Cell(col, row).objId].GetComponent<BlockSubEvent>().mSptLock.gameObject.activeSelf; }
 	static string Text(string name) { return Obj(name).GetComponent<UILabel>().text; }
@@ -57,11 +57,11 @@ public class GameTests : IDisposable {
 
 	/// <summary> Levels 4 to 6 with no equal neighbours, then the given cells. </summary>
 	static void SetBoard(params (int col, int row, int level)[] cells) {
-		for (int i = 0; i < 36; ++i) {
-			Board.mBlockTiles[i].type = 4 + (i % 6 + 2 * (i / 6)) % 3;
+		for (int i = 0; i < GVarSets.giBlockCnt; ++i) {
+			Board.mBlockTiles[i].type = 4 + (i % GVarSets.giBlockCntPerRow + 2 * (i / GVarSets.giBlockCntPerRow)) % 3;
 		}
 		foreach (var c in cells) {
-			Board.mBlockTiles[c.row * 6 + c.col].type = c.level;
+			Board.mBlockTiles[c.row * GVarSets.giBlockCntPerRow + c.col].type = c.level;
 		}
 	}
 
@@ -345,7 +345,7 @@ public class GameTests : IDisposable {
 		Tap(0, 0);
 		Assert.False(Selected(4, 5) || Selected(5, 5));
 		Assert.True(Selected(0, 0) && Selected(1, 0) && Selected(2, 0) && Selected(2, 1));
-		Assert.Equal(4, Enumerable.Range(0, 36).Count(i => Selected(i % 6, i / 6)));
+		Assert.Equal(4, Enumerable.Range(0, GVarSets.giBlockCnt).Count(i => Selected(i % GVarSets.giBlockCntPerRow, i / GVarSets.giBlockCntPerRow)));
 	}
 
 	[Fact]
