@@ -133,7 +133,7 @@ public class GGCocktailingManager : MonoBehaviour {
 
 	private void ShowNewBestScoreEffect()
 	{
-		GameObject effect = Instantiate (mObjNewBestScoreEffect, new Vector3 (0f, 0f, 0f), Quaternion.identity) as GameObject;
+		GameObject effect = Instantiate (mObjNewBestScoreEffect, Vector3.zero, Quaternion.identity) as GameObject;
 		effect.transform.parent = mObjNewBestScoreEffect.transform.parent;
 		effect.transform.localPosition = new Vector3 (0f, -400f, -400f);
 		effect.transform.localScale = new Vector3 (480f, 480f, 480f);

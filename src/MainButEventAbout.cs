@@ -60,7 +60,7 @@ public class MainButEventAbout : MonoBehaviour {
 
 		// If roaValue lands exactly on pi/2, neither branch runs and the animation stalls.
 		if (isAni && roaValue > Mathf.PI/2) {   
-			mPanelAbout.transform.localRotation = new Quaternion(0f, 0f, 0f, 1f);
+			mPanelAbout.transform.localRotation = Quaternion.identity;
 			transform.localPosition = new Vector3 (transform.localPosition.x - 1000, transform.localPosition.y, transform.localPosition.z);
 			mUiButBack.transform.gameObject.SetActive(true);
 			transform.gameObject.SetActive(false);

@@ -29,7 +29,7 @@ public class MainButEventHelp : MonoBehaviour {
 		}
 		
 		if (isAni && roaValue > Mathf.PI/2) {                       
-			mUiTex.transform.localRotation = new Quaternion(0f, 0f, 0f, 1f);
+			mUiTex.transform.localRotation = Quaternion.identity;
 			
 			// Without a back button this button stays visible after the turn.
 			if(mUiButBack != null)

@@ -8,7 +8,7 @@ public class TestEventButton : MonoBehaviour {
 
 	void OnClick()
 	{
-		GameObject effectA = Instantiate (GVarSets.gCocktailMgr.mObjNewBestScoreEffect, new Vector3 (0f, 0f, 0f), Quaternion.identity) as GameObject;
+		GameObject effectA = Instantiate (GVarSets.gCocktailMgr.mObjNewBestScoreEffect, Vector3.zero, Quaternion.identity) as GameObject;
 		effectA.transform.parent = GVarSets.gCocktailMgr.mObjNewBestScoreEffect.transform.parent;
 		effectA.transform.localPosition = new Vector3 (0f, -400f, -400f);
 		// Large scale for the parent's unit space.
